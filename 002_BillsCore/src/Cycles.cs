@@ -118,7 +118,7 @@ public sealed class CycleEngine
     {
         var bills = new List<BillLine>();
         // A bill that has been paid in this cycle still belongs here, even when it would not otherwise apply.
-        var paidInThis = State.Paid.Keys.Where(k => k.CycleId == c.Id).Select(k => k.BillId).ToHashSet();
+        var paidInThis = State.Paid.Keys.Where(k => k.cycleId == c.Id).Select(k => k.billId).ToHashSet();
 
         foreach (var b in State.Bills.Values.OrderBy(b => b.SortOrder).ThenBy(b => b.Name, StringComparer.OrdinalIgnoreCase))
         {
@@ -151,7 +151,7 @@ public sealed class CycleEngine
                     var step = Math.Max(1, b.Frequency.N) * 7;
                     var first = anchor.AddDays((int)Math.Ceiling((c.Start.DayNumber - anchor.DayNumber) / (double)step) * step);
                     for (var due = first; due <= c.End; due = due.AddDays(step))
-                        if (due >= c.Start) bills.Add(Line(Dates.FormatDate(due), due, b.Total, false, b));
+                        if (due >= c.Start) bills.Add(Line(J.FormatDate(due), due, b.Total, false, b));
                     break;
                 }
                 case FrequencyKind.Yearly:
@@ -163,7 +163,7 @@ public sealed class CycleEngine
                         if (c.Contains(d)) due = d;
                     }
                     bills.Add(due is { } ddate
-                        ? Line(Dates.FormatDate(ddate), ddate, b.Total, false, b)
+                        ? Line(J.FormatDate(ddate), ddate, b.Total, false, b)
                         : Line("set-aside", null, Math.Round(b.Total / 12m, 2, MidpointRounding.AwayFromZero), true, b));
                     break;
                 }

@@ -23,8 +23,6 @@ public enum ForecastStatus { Ok, BelowZero, BeyondOverdraft }
 /// moments.</summary>
 public enum Mood { Happy, Worried, Asleep }
 
-public enum IncomeRuleType { MonthlyOnDay, EveryNWeeks }
-
 public static class KnownIncome
 {
     public const string ZalnenexWage = "zalnenex-wage";

@@ -24,9 +24,9 @@ public static class EventMapper
         JsonObject d = e.Data;
         switch (e.Type)
         {
-            case ChangeTypes.BillCreated or ChangeTypes.IncomeCreated:
+            case EventTypes.BillCreated or EventTypes.IncomeCreated:
             {
-                string key = e.Type == ChangeTypes.BillCreated ? BillKey(e.EntityId) : IncomeKey(e.EntityId);
+                string key = e.Type == EventTypes.BillCreated ? BillKey(e.EntityId) : IncomeKey(e.EntityId);
                 yield return new FieldWrite(key, "_exists", true, JsonValue.Create(true)!);
                 yield return new FieldWrite(key, "_createdAt", true, ts);
                 yield return new FieldWrite(key, "archived", true, JsonValue.Create(false)!);
@@ -35,24 +35,24 @@ public static class EventMapper
                 break;
             }
 
-            case ChangeTypes.BillUpdated or ChangeTypes.IncomeUpdated:
+            case EventTypes.BillUpdated or EventTypes.IncomeUpdated:
             {
-                string key = e.Type == ChangeTypes.BillUpdated ? BillKey(e.EntityId) : IncomeKey(e.EntityId);
+                string key = e.Type == EventTypes.BillUpdated ? BillKey(e.EntityId) : IncomeKey(e.EntityId);
                 foreach ((string f, JsonNode? v) in d)
                     if (f != "id" && !f.StartsWith('_')) yield return new FieldWrite(key, f, true, v);
                 break;
             }
 
-            case ChangeTypes.BillArchived or ChangeTypes.IncomeArchived:
+            case EventTypes.BillArchived or EventTypes.IncomeArchived:
             {
-                string key = e.Type == ChangeTypes.BillArchived ? BillKey(e.EntityId) : IncomeKey(e.EntityId);
+                string key = e.Type == EventTypes.BillArchived ? BillKey(e.EntityId) : IncomeKey(e.EntityId);
                 bool archived = J.Bool(d["archived"]) ?? true;
                 yield return new FieldWrite(key, "archived", true, JsonValue.Create(archived)!);
                 yield return new FieldWrite(key, "_archivedAt", archived, archived ? ts : null);
                 break;
             }
 
-            case ChangeTypes.PaidSet:
+            case EventTypes.PaidSet:
             {
                 string cycle = J.Str(d["cycleId"]) ?? "";
                 string bill = J.Str(d["billId"]) ?? e.EntityId;
@@ -64,7 +64,7 @@ public static class EventMapper
                 break;
             }
 
-            case ChangeTypes.SpendLogged:
+            case EventTypes.SpendLogged:
             {
                 // One key per spend event: many can share a bill and cycle.
                 string key = "spend|" + (J.Str(d["cycleId"]) ?? "") + "|" + (J.Str(d["billId"]) ?? e.EntityId) + "|" + e.Id;
@@ -77,7 +77,7 @@ public static class EventMapper
                 break;
             }
 
-            case ChangeTypes.BalanceSet:
+            case EventTypes.BalanceSet:
                 yield return new FieldWrite(MoneyKey, "balance", true, d["amount"]);
                 yield return new FieldWrite(MoneyKey, "balanceAsOf", true, d["asOf"]);
                 yield return new FieldWrite(MoneyKey, "_balanceBy", true, JsonValue.Create(e.User));
@@ -88,20 +88,20 @@ public static class EventMapper
             // event: config is a fixed set of replicated keys (LWW) and a new key there would be
             // dropped by an older build, while an event type is ignored safely by an old
             // build's open union.
-            case ChangeTypes.OverdraftLimitSet:
+            case EventTypes.OverdraftLimitSet:
                 yield return new FieldWrite(MoneyKey, "overdraft", true, d["amount"]);
                 break;
 
             // The amount of money you plan to keep, for the savings view. In the money section
             // with the balance, so an older build ignores it safely.
-            case ChangeTypes.SavingsSet:
+            case EventTypes.SavingsSet:
                 yield return new FieldWrite(MoneyKey, "savings", true, d["amount"]);
                 break;
 
             // One key per date, so "start cycle" then "undo" on the same date share a field and
             // undo wins; the event's own id is its at-least-once dedupe. In its own namespace,
             // not the cycle's id, so it replays whatever period emerges; _by stays.
-            case ChangeTypes.CycleStartedManually:
+            case EventTypes.CycleStartedManually:
             {
                 string date = J.Str(d["date"]) ?? e.EntityId;
                 string key = "cyclestart|" + date;
@@ -110,7 +110,7 @@ public static class EventMapper
                 break;
             }
 
-            case ChangeTypes.SuggestionCreated:
+            case EventTypes.SuggestionCreated:
             {
                 string key = "suggestion|" + e.EntityId;
                 yield return new FieldWrite(key, "_exists", true, JsonValue.Create(true)!);
@@ -122,19 +122,19 @@ public static class EventMapper
                 break;
             }
 
-            case ChangeTypes.SuggestionUpdated:
+            case EventTypes.SuggestionUpdated:
                 foreach ((string f, JsonNode? v) in d)
                     if (f != "id" && f != "status" && f != "author" && !f.StartsWith('_'))
                         yield return new FieldWrite("suggestion|" + e.EntityId, f, true, v);
                 break;
 
-            case ChangeTypes.SuggestionStatusSet:
+            case EventTypes.SuggestionStatusSet:
                 yield return new FieldWrite("suggestion|" + e.EntityId, "status", true, d["status"]);
                 yield return new FieldWrite("suggestion|" + e.EntityId, "_statusBy", true, JsonValue.Create(e.User));
                 yield return new FieldWrite("suggestion|" + e.EntityId, "_statusAt", true, ts);
                 break;
 
-            case ChangeTypes.SuggestionCommented:
+            case EventTypes.SuggestionCommented:
             {
                 string key = "comment|" + e.EntityId + "|" + e.Id;
                 yield return new FieldWrite(key, "_exists", true, JsonValue.Create(true)!);

@@ -51,9 +51,9 @@ public sealed class Forecast
         if (points.Count == 0) points.Add(new ForecastPoint(asOf, balance));
 
         var lowest = points.Aggregate((a, b) => b.Balance < a.Balance ? b : a);
-        var status = lowest.Balance < -Math.Abs(overdraft) ? ForecastStatus.Overdraft
-                   : lowest.Balance < 0m                   ? ForecastStatus.OverdrawnWithinOverdraft
-                   :                                         ForecastStatus.OnTrack;
+        var status = lowest.Balance < -Math.Abs(overdraft) ? ForecastStatus.BeyondOverdraft
+                   : lowest.Balance < 0m                   ? ForecastStatus.BelowZero
+                   :                                         ForecastStatus.Ok;
         return new Forecast { Points = points, Lowest = lowest, Status = status, Overdraft = Math.Abs(overdraft) };
     }
 }

@@ -12,7 +12,7 @@ public static class IncomeSchedule
 
         DateOnly Ds(DateOnly d) => rule.ShiftToPreviousWorkingDay ? wd.OnOrBefore(d) : d;
 
-        if (rule.Type == IncomeRuleType.Monthly)
+        if (rule.Type == IncomeRuleType.MonthlyOnDay)
         {
             for (var mo = new DateOnly(from.Year, from.Month, 1).AddMonths(-1);
                  mo <= new DateOnly(to.Year, to.Month, 1).AddMonths(1);

@@ -111,7 +111,7 @@ public sealed class CloudSession
             HolidaysJson = await _files.ReadAsync("bank-holidays.json");
             Me = me;
             Current = await HouseholdClient.OpenAsync(Api, _files, pick.Id, _host.CloudDeviceName,
-                pick.DisplayName, ViewJson.Parse(view), HolidaysJson, autoSync: true);
+                pick.DisplayName, ViewJson.Parse(view), HolidaysJson, preferCache: true);
             Status = CloudStatus.Ready;
             return true;
         }

@@ -18,20 +18,6 @@ namespace Bills.Client;
 /// </summary>
 public sealed class BillsApi
 {
-    public sealed record MeInfo(string UserId, string? Name, IReadOnlyList<HouseholdSummary> Households,
-        bool IsAppAdmin);
-
-    public sealed record HouseholdSummary(string? Id, string Name, string Role, string DisplayName);
-
-    public sealed record HouseholdView(string? Id, string Name, JsonObject Settings,
-        IReadOnlyList<MemberView> Members);
-
-    public sealed record MemberView(string? UserId, string DisplayName, string Role, string? LegacyName);
-
-    public sealed record CreatedInvite(string? Token, string? Hash, string? Type, DateTimeOffset Expires, string? Path);
-
-    public sealed record EventPage(IReadOnlyList<ChangeEvent> Events, string? Cursor, bool More);
-
     public BillsApi(HttpClient http) => Http = http;
 
     public HttpClient Http { get; }
