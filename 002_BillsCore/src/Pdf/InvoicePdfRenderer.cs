@@ -654,7 +654,7 @@ public static class InvoicePdfRenderer
             return HasInvoice
                 ? Status switch
                 {
-                    InvoiceState.Outstanding or InvoiceState.Overdue => labels.Total + " Due:   ",
+                    InvoiceState.Unpaid or InvoiceState.Overdue => labels.Total + " Due:   ",
                     InvoiceState.Paid => labels.Total + " Paid:   ",
                     InvoiceState.Refunded => labels.Total + " Refunded:   ",
                     _ => "Voided " + labels.Total + ":   ",

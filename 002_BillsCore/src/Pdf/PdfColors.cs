@@ -29,8 +29,8 @@ public static class PdfColors
         InvoiceState.Paid => XColor.FromArgb(220, 245, 232),
         InvoiceState.Unpaid => XColor.FromArgb(233, 234, 239),
         InvoiceState.Overdue => XColor.FromArgb(253, 228, 225),
-        InvoiceState.Investigating => XColor.FromArgb(229, 237, 251),
-        InvoiceState.Migrated => XColor.FromArgb(239, 234, 247),
+        InvoiceState.Refunded => XColor.FromArgb(229, 237, 251),
+        InvoiceState.Voided => XColor.FromArgb(239, 234, 247),
         _ => XColor.FromArgb(233, 234, 239),
     };
 
@@ -40,8 +40,8 @@ public static class PdfColors
         InvoiceState.Paid => XColor.FromArgb(10, 125, 85),
         InvoiceState.Unpaid => XColor.FromArgb(91, 96, 104),
         InvoiceState.Overdue => XColor.FromArgb(192, 58, 44),
-        InvoiceState.Investigating => XColor.FromArgb(49, 89, 168),
-        InvoiceState.Migrated => XColor.FromArgb(106, 79, 163),
+        InvoiceState.Refunded => XColor.FromArgb(49, 89, 168),
+        InvoiceState.Voided => XColor.FromArgb(106, 79, 163),
         _ => XColor.FromArgb(91, 96, 104),
     };
 

@@ -133,14 +133,14 @@ public sealed class ReportsData
             double total = source.Total(invoice);
             switch (invoice.Status)
             {
-                case InvoiceState.UNPAID:
+                case InvoiceState.Unpaid:
                     Outstanding += total;
                     break;
-                case InvoiceState.OVERDUE:
+                case InvoiceState.Overdue:
                     Outstanding += total;
                     Overdue += total;
                     break;
-                case InvoiceState.PAID:
+                case InvoiceState.Paid:
                     Paid += total;
                     break;
             }

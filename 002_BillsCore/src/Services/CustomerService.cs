@@ -129,11 +129,11 @@ public static class CustomerService
         {
             double total = InvoiceCalculator.TotalIncludingTax(InvoiceCalculator.Lines(invoice, items));
             invoiced += total;
-            if (invoice.Status is Models.InvoiceState.Paid or Models.InvoiceState.PartiallyPaid)
+            if (invoice.Status is Models.InvoiceState.Paid)
                 paid += total;
         }
 
-        return new CustomerBilling(invoiced, paid);
+        return new CustomerBilling(invoiced, invoiced - paid);
     }
 
     public static ServiceResult<Customer> Save(Customer draft)

@@ -133,6 +133,7 @@ public static class ItemService
 
         return SaveNew(new Item
         {
+            CompanyId = owner.Guid,
             Name = name,
             ItemDescription = desc,
             Price = entered,
@@ -163,7 +164,7 @@ public static class ItemService
     static ServiceResult<Item> SaveNew(Item item, string? previousGuid)
     {
         item.Guid = Guids.New();
-        item.CompanyId = CompanyManager.ActiveCompany.Guid;
+        if (item.CompanyId == "") item.CompanyId = CompanyManager.ActiveCompany.Guid;
         item.IsHistoric = false;
         item.IsArchived = false;
         item.CreatedDate = DateTime.Now;
@@ -187,7 +188,7 @@ public static class ItemService
         var clean = (name ?? "").Trim();
         if (clean == "") return ServiceResult<Item>.Fail(
             "Please give this item a name.", "Missing name", "Name");
-        if (!TaxServiceParse(priceText, out var entered))
+        if (!CompanyManager.ActiveCompany.TryParseAmount(priceText, out var entered))
             return ServiceResult<Item>.Fail("Please enter a price for this item.", "Missing price", "Price");
 
         var net = SettingsStore.VatIncluded
@@ -201,14 +202,6 @@ public static class ItemService
             Price = net,
             TaxRate = taxRate,
         }, previousGuid: null);
-    }
-
-    static bool TaxServiceParse(string? text, out double value)
-    {
-        value = 0;
-        if (!TaxService.TryParseRate(text, out var r)) return false;
-        value = (double)r;
-        return true;
     }
 
     public static Item? Duplicate(string guid)

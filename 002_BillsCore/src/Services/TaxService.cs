@@ -10,6 +10,9 @@ public static class TaxService
     // something to pick from.
     public static readonly IReadOnlyList<decimal> Defaults = new decimal[] { 0, 5, 20 };
 
+    // The rate a new item starts with.
+    public const decimal DefaultRate = 0m;
+
     // Both messages are verbatim dialog text.
     public const string InvalidRateError = "Please enter a number between 0 and 100.";
     public const string ZeroRateLabel = "Zero Tax Rate / Exempt";

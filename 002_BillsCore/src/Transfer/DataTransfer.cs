@@ -126,6 +126,114 @@ public static class DataTransfer
         }.ToJsonString(new JsonSerializerOptions { WriteIndented = true, TypeInfoResolver = new DefaultJsonTypeInfoResolver() });
     }
 
+    /// <summary>Merges an export document into the current data store: companies, customers, items and
+    /// invoices are matched by guid and replaced or added, tax rates and payment terms that are missing are
+    /// added, settings are overwritten. Refused in demo mode and for anything but a Bills export this build
+    /// can read. Everything is saved at once.</summary>
+    public static DataImportResult Import(string json, DataStore? store = null)
+    {
+        var target = store ?? CoreContext.Store;
+        if (target.IsDemoMode) return new DataImportResult(DemoModeError);
+
+        JsonObject? root;
+        try { root = JsonNode.Parse(json) as JsonObject; }
+        catch (JsonException) { root = null; }
+        if (root == null || Str(root, "format") != Format || Long(root, "version") is not { } version || version > Version)
+            return new DataImportResult(InvalidFileError);
+
+        using var context = target.Open();
+
+        var companies = Upsert(context.Companies, Objects(root, "companies"), g => new Company { Guid = g }, (c, o) =>
+        {
+            c.Name = Str(o, "name") ?? ""; c.Address = Str(o, "address") ?? ""; c.ColorHex = Str(o, "color_hex") ?? c.ColorHex;
+            c.CurrencyCode = Str(o, "currency_code") ?? ""; c.LocaleIdentifier = Str(o, "locale_identifier") ?? "";
+            c.PaperSize = Str(o, "paper_size") ?? c.PaperSize; c.TaxIdLabel = Str(o, "tax_id_label") ?? c.TaxIdLabel;
+            c.InvoicePrefix = Str(o, "invoice_prefix") ?? c.InvoicePrefix; c.IsArchived = Bool(o, "is_archived") ?? false;
+            c.LogoData = Bytes(o, "logo_base64");
+            c.PaymentDetails = Str(o, "payment_details") ?? ""; c.RegNumber = Str(o, "reg_number") ?? ""; c.VatNumber = Str(o, "vat_number") ?? "";
+            c.SortOrder = Long(o, "sort_order") ?? 0; c.TemplateJson = Str(o, "template_json") ?? "";
+            c.CreatedDate = Date(o, "created_date") ?? c.CreatedDate;
+        });
+
+        var customers = Upsert(context.Customers, Objects(root, "customers"), g => new Customer { Guid = g }, (c, o) =>
+        {
+            c.CompanyId = Str(o, "company_id") ?? ""; c.FirstName = Str(o, "first_name") ?? "";
+            c.LastName = Str(o, "last_name") ?? ""; c.CompanyName = Str(o, "company_name") ?? ""; c.Email = Str(o, "email") ?? "";
+            c.PhoneNumber = Str(o, "phone_number") ?? ""; c.AddressLine1 = Str(o, "address_line_1") ?? "";
+            c.AddressLine2 = Str(o, "address_line_2") ?? ""; c.AddressLine3 = Str(o, "address_line_3") ?? ""; c.County = Str(o, "county") ?? "";
+            c.Postcode = Str(o, "postcode") ?? ""; c.IsArchived = Bool(o, "is_archived") ?? false;
+            c.CreatedDate = Date(o, "created_date") ?? c.CreatedDate;
+        });
+
+        var items = Upsert(context.Items, Objects(root, "items"), g => new Item { Guid = g }, (i, o) =>
+        {
+            i.CompanyId = Str(o, "company_id") ?? ""; i.Name = Str(o, "name") ?? i.Name;
+            i.ItemDescription = Str(o, "itemDescription") ?? ""; i.Price = Double(o, "price") ?? 0; i.TaxRate = (decimal)(Double(o, "tax_rate") ?? 0);
+            i.ImageData = Bytes(o, "image_base64");
+            i.IsArchived = Bool(o, "is_archived") ?? false; i.IsHistoric = Bool(o, "is_historic") ?? false;
+            i.CreatedDate = Date(o, "created_date") ?? i.CreatedDate;
+        });
+
+        var invoices = Upsert(context.Invoices, Objects(root, "invoices"), g => new Invoice { Guid = g }, (n, o) =>
+        {
+            n.CompanyId = Str(o, "company_id") ?? ""; n.CustomerId = Str(o, "customer_id");
+            n.InvoiceId = Long(o, "invoice_id") ?? 0; n.StatusRaw = Long(o, "status") ?? n.StatusRaw; n.Basket = Str(o, "basket") ?? ""; n.Notes = Str(o, "notes") ?? "";
+            n.InvoiceDate = Date(o, "invoice_date");
+            n.DueDate = Date(o, "due_date");
+            n.IsArchived = Bool(o, "is_archived") ?? false;
+            n.CreatedDate = Date(o, "created_date") ?? n.CreatedDate;
+        });
+
+        var rates = context.Taxes.AsNoTracking().ToList().Select(t => t.Rate).ToList();
+        var taxes = 0;
+        foreach (var rate in (root["taxes"] as JsonArray ?? []).Select(NumberOf).OfType<double>().Select(r => (decimal)r))
+        {
+            if (rates.Any(r => Math.Abs(r - rate) < 0.0001m)) continue;
+            rates.Add(rate);
+            context.Taxes.Add(new Tax { Rate = rate });
+            taxes++;
+        }
+
+        var nets = context.PaymentTerms.AsNoTracking().Select(t => t.Net).ToList();
+        var terms = 0;
+        foreach (var net in (root["payment_terms"] as JsonArray ?? []).OfType<JsonValue>().Select(v => v.TryGetValue<string>(out var s) ? s : null))
+        {
+            if (string.IsNullOrEmpty(net) || nets.Contains(net)) continue;
+            nets.Add(net);
+            context.PaymentTerms.Add(new PaymentTerm { Net = net, CreatedDate = DateTime.Now.AddMilliseconds(terms++) });
+        }
+
+        var prefs = root["settings"] as JsonObject ?? new JsonObject();
+        foreach (var (key, _) in prefs)
+        {
+            var row = context.Settings.Find(key);
+            if (row == null) context.Settings.Add(row = new Setting { Key = key });
+            row.Value = Str(prefs, key);
+        }
+
+        context.SaveChanges();
+        target.NotifyChanged();
+        SettingsStore.NotifySettingsChanged();
+        CompanyManager.RaiseCompanyChanged();
+        return new DataImportResult(null, companies, customers, items, invoices, taxes, terms, prefs.Count);
+    }
+
+    /// <summary>Replaces the row with each object's guid, or adds it; returns how many were read.</summary>
+    private static int Upsert<T>(DbSet<T> set, IEnumerable<JsonObject> rows, Func<string, T> create, Action<T, JsonObject> fill)
+        where T : class
+    {
+        var count = 0;
+        foreach (var o in rows)
+        {
+            if (Str(o, "guid") is not { Length: > 0 } guid) continue;
+            var row = set.Find(guid);
+            if (row == null) set.Add(row = create(guid));
+            fill(row, o);
+            count++;
+        }
+        return count;
+    }
+
     // MARK: - Reading the document
 
     /// <summary>The array under a key, or nothing - quiet about a structure that is not there.</summary>
