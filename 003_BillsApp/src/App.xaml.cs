@@ -165,7 +165,7 @@ public partial class App : Application
         Host.UseCloudHousehold();
       }
       // Owner, and nothing here yet: run the one-time setup so the new household
-      // starts from real rooms / members / stores instead of the defaults.
+      // starts from its own name, bank holidays, income, bills and balance instead of the defaults.
       if (Host.Cloud is { IsOwner: true } && Host.Session.State.IsEmpty)
       {
         if (new CloudSetupWindow(Host).ShowDialog() != true)

@@ -15,19 +15,19 @@ public sealed class BillEditorWindow : FormWindow
     private readonly CheckBox _budget;
     private readonly List<FrameworkElement> _labels;
 
-    public BillEditorWindow(Bill bill, bool isNew) : base(isNew ? "Add bill" : "Edit bill")
+    public BillEditorWindow(Bill bill, IEnumerable<string> categories, string defaultCycleId, bool isNew) : base(isNew ? "Add bill" : "Edit bill")
     {
         _bill = bill;
         Row(_name = new TextBox { Text = bill.Name }, "Name");
-        Row(_category = new ComboBox { IsEditable = true, Text = bill.Category, ItemsSource = AppHost.Current.Household.SuggestedCategories, Width = 240d, HorizontalAlignment = HorizontalAlignment.Left }, "Category");
+        Row(_category = new ComboBox { IsEditable = true, Text = bill.Category, ItemsSource = categories.ToList(), Width = 240d, HorizontalAlignment = HorizontalAlignment.Left }, "Category");
         Row(_frequency = new ComboBox { ItemsSource = new[] { "Monthly", "One-off (a cycle of its own)", "Every few weeks", "Yearly" }, Width = 240d, HorizontalAlignment = HorizontalAlignment.Left }, "How often");
-        Row(_cycleId = new TextBox { Text = bill.Frequency.Type == FrequencyType.OneOff ? bill.Frequency.CycleId : "", Width = 110d, HorizontalAlignment = HorizontalAlignment.Left }, "which cycle (e.g. 2026-11)");
-        Row(_weeks = new TextBox { Text = (bill.Frequency.Weeks == 0 ? 2 : bill.Frequency.Weeks).ToString(), Width = 80d, HorizontalAlignment = HorizontalAlignment.Left }, "Weeks between");
+        Row(_cycleId = new TextBox { Text = bill.Frequency.Kind == FrequencyKind.OneOff ? bill.Frequency.CycleId : defaultCycleId, Width = 110d, HorizontalAlignment = HorizontalAlignment.Left }, "which cycle (e.g. 2026-11)");
+        Row(_weeks = new TextBox { Text = (bill.Frequency.N == 0 ? 2 : bill.Frequency.N).ToString(), Width = 80d, HorizontalAlignment = HorizontalAlignment.Left }, "Weeks between");
         Row(_anchor = new DatePicker { Width = 160d, HorizontalAlignment = HorizontalAlignment.Left, SelectedDate = (bill.Frequency.Anchor ?? Dates.Today).ToDateTime(TimeOnly.MinValue) }, "First date");
         Row(_month = new ComboBox { ItemsSource = Enumerable.Range(1, 12).Select(m => Money.Culture.DateTimeFormat.GetMonthName(m)).ToList(), Width = 130d, HorizontalAlignment = HorizontalAlignment.Left, SelectedIndex = Math.Clamp(bill.Frequency.Month, 1, 12) - 1 }, "Month");
         Row(_yearDay = new TextBox { Text = (bill.Frequency.Day == 0 ? 1 : bill.Frequency.Day).ToString(), Width = 80d, HorizontalAlignment = HorizontalAlignment.Left }, "Day");
-        Row(_qty = new TextBox { Text = Decimal2(bill.Quantity), Width = 100d, HorizontalAlignment = HorizontalAlignment.Left }, "Calls");
-        Row(_cost = new TextBox { Text = Decimal2(bill.UnitCost), Width = 100d, HorizontalAlignment = HorizontalAlignment.Left }, "Each costs £");
+        Row(_qty = new TextBox { Text = Ui.Plain(bill.Quantity), Width = 100d, HorizontalAlignment = HorizontalAlignment.Left }, "Calls");
+        Row(_cost = new TextBox { Text = Ui.Plain(bill.UnitCost), Width = 100d, HorizontalAlignment = HorizontalAlignment.Left }, "Each costs £");
         Row(_dueDay = new TextBox { Text = bill.DueDay?.ToString() ?? "", Width = 80d, HorizontalAlignment = HorizontalAlignment.Left }, "Due day (1-31)");
         Row(_whose = new ComboBox { ItemsSource = Whose.Select(w => w == "" ? "(none)" : w).ToList(), Width = 180d, HorizontalAlignment = HorizontalAlignment.Left, SelectedIndex = string.IsNullOrWhiteSpace(bill.WhoseBill) ? 0 : Math.Max(0, Array.IndexOf(Whose.ToArray(), bill.WhoseBill)) }, "Whose");
         Row(_notes = new TextBox { Text = bill.Notes ?? "" }, "Notes");
@@ -37,11 +37,11 @@ public sealed class BillEditorWindow : FormWindow
         _weeklyFields = new FrameworkElement[] { _weeks, _anchor };
         _yearlyFields = new FrameworkElement[] { _month, _yearDay };
         _frequency.SelectionChanged += (_, _) => UpdateVisibility();
-        _frequency.SelectedIndex = bill.Frequency.Type switch
+        _frequency.SelectedIndex = bill.Frequency.Kind switch
         {
-            FrequencyType.OneOff => 1,
-            FrequencyType.EveryNWeeks => 2,
-            FrequencyType.Yearly => 3,
+            FrequencyKind.OneOff => 1,
+            FrequencyKind.EveryNWeeks => 2,
+            FrequencyKind.Yearly => 3,
             _ => 0
         };
         Loaded += (_, _) => UpdateVisibility();
@@ -126,7 +126,7 @@ public sealed class IncomeEditorWindow : FormWindow
         Row(_day = new TextBox { Text = income.Rule.Day.ToString(), Width=80d, HorizontalAlignment=HorizontalAlignment.Left }, "Day of month");
         Row(_weeks = new TextBox { Text = income.Rule.Weeks.ToString(), Width=80d, HorizontalAlignment=HorizontalAlignment.Left }, "Every N weeks");
         Row(_anchor = new DatePicker { SelectedDate = income.Rule.Anchor?.ToDateTime(TimeOnly.MinValue) ?? DateTime.Today }, "Anchor date");
-        Row(_shift = new CheckBox { Content="Shift to previous working day when it falls on a weekend or bank holiday", IsChecked = income.Rule.ShiftAdjustment == "PreviousWorkingDay", Margin = new Thickness(0,6,0,0) });
+        Row(_shift = new CheckBox { Content="Shift to previous working day when it falls on a weekend or bank holiday", IsChecked = income.Rule.Shift == "PreviousWorkingDay", Margin = new Thickness(0,6,0,0) });
         Buttons(isNew ? "Add" : "Save");
         _type.SelectedIndex = income.Rule.Type == IncomeRuleType.EveryNWeeks ? 1 : 0;
         Toggle();
@@ -163,7 +163,7 @@ public sealed class IncomeEditorWindow : FormWindow
         else
         {
             if (!int.TryParse(_day.Text, out var d) || d < 1 || d > 31) { Warn("Day must be 1-31."); return false; }
-            r = new IncomeRule(IncomeRuleType.Monthly, d, 4, null, rule);
+            r = new IncomeRule(IncomeRuleType.MonthlyOnDay, d, 4, null, rule);
         }
         _income.Name = _name.Text.Trim();
         _income.Amount = amount;

@@ -26,12 +26,12 @@ public sealed class BillRow
             badges.Add(new BadgeVm("Due soon", BadgeAmber));
         }
 
-        if (line.Badges.HasFlag(Core.Badges.BeforePayday))
+        if (line.Badges.HasFlag(Core.Badges.BeforeLaterPay))
         {
             badges.Add(new BadgeVm("Before " + line.BeforePayOf + "'s pay", BadgeBlue));
         }
 
-        if (line.Badges.HasFlag(Core.Badges.NoDueDay))
+        if (line.Badges.HasFlag(Core.Badges.MissingDueDay))
         {
             badges.Add(new BadgeVm("No due day", BadgeGrey));
         }

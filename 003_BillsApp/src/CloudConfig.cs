@@ -115,7 +115,9 @@ public sealed class CloudAuth
     /// <summary>Attaches a fresh access token to every API request (MSAL caches and refreshes).</summary>
     public sealed class Handler : DelegatingHandler
     {
-        private CloudAuth _auth;
+        private readonly CloudAuth _auth;
+
+        public Handler(CloudAuth auth) : base(new HttpClientHandler()) => _auth = auth;
 
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken ct)
         {

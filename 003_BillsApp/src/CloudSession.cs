@@ -181,7 +181,12 @@ public sealed class CloudSession
         {
             using var http = new HttpClient { BaseAddress = new Uri(CloudConfig.ApiBase + "/"), Timeout = TimeSpan.FromSeconds(20) };
             var json = await http.GetStringAsync("api/bank-holidays");
-            if (json.Length > 100) { HolidaysJson = json; await _files.WriteAsync("bank-holidays.json", json); }
+            if (json.Length > 100)
+            {
+                HolidaysJson = json;
+                await _files.WriteAsync("bank-holidays.json", json);
+                Current?.SetHolidaysJson(json);
+            }
         }
         catch { HolidaysJson ??= await _files.ReadAsync("bank-holidays.json"); }
     }

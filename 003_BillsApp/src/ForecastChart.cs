@@ -68,7 +68,7 @@ public sealed class ForecastChart : FrameworkElement
         }
 
         // stepped balance line - holds flat until the next point
-        var colour = Forecast.Status == ForecastStatus.OnTrack ? Ui.Accent : Forecast.Status == ForecastStatus.Cutting ? Ui.Caution : Ui.Critical;
+        var colour = Forecast.Status == ForecastStatus.Ok ? Ui.Accent : Forecast.Status == ForecastStatus.BelowZero ? Ui.Caution : Ui.Critical;
         var geo = new StreamGeometry();
         using (var ctx = geo.Open())
         {

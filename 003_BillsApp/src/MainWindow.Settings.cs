@@ -73,7 +73,7 @@ public partial class MainWindow
         // Store installs show the channel and its update note; other installs show the
         // executable's path instead.
         SetVersion.Text = AppChannelInfo.IsStore
-            ? $"{AppHost.Version} (Microsoft Store)  \u00b7  this PC: {_host.Device}  \u00b7  {AppChannelInfo.UpdateNote}"
+            ? $"{AppHost.Version} (Microsoft Store)  \u00b7  this PC: {_host.Device}  \u00b7  {Core.Distribution.StoreUpdatesText}"
             : $"{AppHost.Version}  \u00b7  this PC: {_host.Device}  \u00b7  running from {Environment.ProcessPath}";
         if (_host.Cloud is { } cloud)
         {
@@ -623,7 +623,7 @@ public partial class MainWindow
     /// <summary>
     /// force: true makes the check run on demand.
     /// </summary>
-    private void CheckUpdates_Click(object sender, RoutedEventArgs e) => _host.CheckForUpdate(force: true);
+    private void CheckUpdates_Click(object sender, RoutedEventArgs e) => _host.CheckForUpdate(userInitiated: true);
 }
 
 public partial class MainWindow

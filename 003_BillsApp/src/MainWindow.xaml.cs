@@ -105,7 +105,7 @@ public partial class MainWindow : Window
     private void UpdateNow_Click(object sender, RoutedEventArgs e)
     {
         // Does nothing when no update is pending.
-        if (_host.PendingUpdate is { } info) _host.ApplyUpdate(info);
+        if (_host.PendingUpdate is { } info) _host.ApplyUpdate(info, toTray: false);
     }
 
     private void UpdateLater_Click(object sender, RoutedEventArgs e) => UpdateBar.Visibility = Visibility.Collapsed;
@@ -221,8 +221,8 @@ public partial class MainWindow : Window
             CardLowest.Text = Money.Format(forecast.Lowest.Balance);
             // Dips shows in the caution colour and OverLimit in the critical colour; other
             // statuses clear the colour.
-            if (forecast.Status is ForecastStatus.Dips or ForecastStatus.OverLimit)
-                CardLowest.Foreground = forecast.Status == ForecastStatus.OverLimit ? Ui.Critical : Ui.Caution;
+            if (forecast.Status is ForecastStatus.BelowZero or ForecastStatus.BeyondOverdraft)
+                CardLowest.Foreground = forecast.Status == ForecastStatus.BeyondOverdraft ? Ui.Critical : Ui.Caution;
             else
                 CardLowest.ClearValue(TextBlock.ForegroundProperty);
             CardLowestDate.Text = "on " + Money.DayDate(forecast.Lowest.Date);
@@ -687,8 +687,8 @@ public partial class MainWindow : Window
             ? $"Lowest point {Money.Format(f.Lowest.Balance)} on {Money.DayDate(f.Lowest.Date)}" +
               (f.Status switch
               {
-                  ForecastStatus.Dips => " - dips into the overdraft.",
-                  ForecastStatus.OverLimit => f.HasOverdraft ? " - beyond the overdraft limit!" : " - below £0!",
+                  ForecastStatus.BelowZero => " - dips into the overdraft.",
+                  ForecastStatus.BeyondOverdraft => f.HasOverdraft ? " - beyond the overdraft limit!" : " - below £0!",
                   _ => "."
               }) +
               " Bills with no due day are counted on the cycle start."

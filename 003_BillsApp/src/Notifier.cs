@@ -61,7 +61,7 @@ public sealed class Notifier : IDisposable
     /// day has already passed are gathered into a single summary toast. Sent
     /// reminders are recorded so they do not fire again.
     /// </summary>
-    public void CheckReminders(bool startup)
+    public async Task CheckReminders(bool manual = false)
     {
         try
         {

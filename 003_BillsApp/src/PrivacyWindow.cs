@@ -32,7 +32,7 @@ public sealed class PrivacyWindow : Window
         }
         panel.Children.Add(new TextBlock
         {
-            Text = $"Last updated {PrivacyNotice.LastUpdated}", Opacity = 0.7, FontSize = 12,
+            Text = $"Last updated {PrivacyNotice.Updated}", Opacity = 0.7, FontSize = 12,
             Margin = new Thickness(0, 4, 0, 8),
         });
         foreach (var section in PrivacyNotice.Sections)

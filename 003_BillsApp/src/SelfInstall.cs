@@ -12,7 +12,7 @@ public static class SelfInstall
     public static bool OfferIfNeeded(AppHost host)
     {
         if (!CloudConfig.Enabled || AppHost.Sandbox is not null || AppHost.RunningFromInstall) return false;
-        if (!AppChannelInfo.Channel.SelfInstalls()) return false;
+        if (!Distribution.SelfInstalls(AppChannelInfo.Channel)) return false;
         var from = Environment.ProcessPath;
         if (from is null) return false;
         if (MessageBox.Show(

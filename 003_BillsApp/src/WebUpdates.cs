@@ -13,7 +13,7 @@ public static class WebUpdates
 {
     /// <summary>The published version and sha256, with the download folder when it's newer. Null when
     /// version.json lacks a version or sha256.</summary>
-    public static async Task<(ReleaseInfo Info, string Dir)?> FetchIfNewerAsync(string web, string current,
+    public static async Task<(ReleaseInfo info, string staged)?> FetchIfNewerAsync(string web, string current,
                                                                                 string localRoot, bool download,
                                                                                 CancellationToken ct = default)
     {

@@ -150,7 +150,7 @@ public partial class WizardWindow : Window
 
                     if (!File.Exists(_host.SeedPath))
                     {
-                        ImportText.Text = $"No seed file was found at {_host.SeedPath}. You can add bills yourself on the Bills tab.";
+                        ImportText.Text = $"No seed file was found at {_host.SeedPath}. You can add bills yourself on the Set up bills tab.";
                     }
                     else
                     {
