@@ -3,7 +3,7 @@ namespace Bills.Core.Models;
 public static class InvoiceStateExtensions
 {
     /// <summary>Defined states are taken over; an unknown raw value becomes "Unpaid".</summary>
-    public static InvoiceState FromRaw(long raw) =>
+    public static InvoiceState FromRaw(this long raw) =>
         Enum.IsDefined(typeof(InvoiceState), raw) ? (InvoiceState)raw : InvoiceState.Unpaid;
 
     public static string Label(this InvoiceState state) => state switch

@@ -92,7 +92,7 @@ public static class CustomerActions
             return false;
         }
         // Cancelling returns false and deletes nothing.
-        if (!await DialogService.ConfirmAsync("Delete Customer?", check.ConfirmMessage, "Delete", destructive: true))
+        if (!await DialogService.ConfirmAsync("Delete Customer?", check.ConfirmMessage, "Delete", isDestructive: true))
         {
             return false;
         }

@@ -3,7 +3,6 @@
  * Number, date and amount are formatted with the invoice's own company from
  * InvoiceService.CompanyOf, so rows keep their company's formats.
  */
-using Bills.App.Localization;
 using Bills.Core.Data;
 using Bills.Core.Models;
 using Bills.Core.Services;

@@ -36,7 +36,7 @@ public sealed partial class InvoiceDetailViewModel : ObservableObject
 
     // Invoice fields shown when Exists.
     [ObservableProperty] private string _displayNumber = "";
-    [ObservableProperty] private InvoiceState _status = InvoiceState.Draft;
+    [ObservableProperty] private InvoiceState _status = InvoiceState.Unpaid;
     [ObservableProperty] private string _totalText = "";
     [ObservableProperty] private string _subtitle = "";
     [ObservableProperty] private bool _markPaidVisible;
@@ -101,11 +101,11 @@ public sealed partial class InvoiceDetailViewModel : ObservableObject
         {
             var name = line.Item.Name ?? "";
             var title = line.Count > 1 ? $"{name} × {line.Count}" : name;
-            rows.Add(new SummaryAmountRow(title, CompanyFormatter.Money(company, line.Gross)));
+            rows.Add(new SummaryAmountRow(title, CompanyFormatter.Money(company, line.Gross), IsMuted: false, IsBold: false));
         }
-        rows.Add(new SummaryAmountRow("Subtotal", CompanyFormatter.Money(company, totals.Subtotal), DividerTop: true));
-        rows.Add(new SummaryAmountRow(totals.TaxLabel, CompanyFormatter.Money(company, totals.Tax), DividerTop: true));
-        rows.Add(new SummaryAmountRow("Total", CompanyFormatter.Money(company, totals.Total), DividerTop: false, Emphasize: true));
+        rows.Add(new SummaryAmountRow("Subtotal", CompanyFormatter.Money(company, totals.Subtotal), IsMuted: true, IsBold: false));
+        rows.Add(new SummaryAmountRow(totals.TaxLabel, CompanyFormatter.Money(company, totals.Tax), IsMuted: true, IsBold: false));
+        rows.Add(new SummaryAmountRow("Total", CompanyFormatter.Money(company, totals.Total), IsMuted: false, IsBold: true));
         AmountRows = rows;
 
         var customerName = CustomerService.InvoiceName(customer);

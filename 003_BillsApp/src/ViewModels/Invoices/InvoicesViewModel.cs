@@ -9,13 +9,11 @@
  */
 using System.ComponentModel;
 using Bills.App.Controls;
-using Bills.App.Localization;
 using Bills.App.ViewModels;
 using Bills.App.ViewModels.Customers;
 using Bills.App.ViewModels.Items;
 using Bills.App.ViewModels.Settings;
 using Bills.App.Services;
-using Bills.Core.Config;
 using Bills.Core.Data;
 using Bills.Core.Models;
 using Bills.Core.Services;

@@ -41,7 +41,7 @@ public sealed partial class ItemsViewModel : ObservableObject
 	private string _searchText = "";
 
 	[ObservableProperty]
-	private ItemSort _sort = ItemSort.Alphabetical;
+	private ItemSort _sort = ItemSort.Name;
 
 	[ObservableProperty]
 	private bool _showHistoric;

@@ -48,11 +48,11 @@ public sealed class ReportDetailViewModel : ObservableObject
     /// <summary>Fluent glyph for the hero badge.</summary>
     public string Glyph => Drilldown?.Kind switch
     {
-        ReportDrilldownKind.Month => "\uEB05",
+        ReportDrilldownKind.Bucket => "\uEB05",
         ReportDrilldownKind.Status => "\uE787",
         ReportDrilldownKind.Customer => "\uE716",
         ReportDrilldownKind.Tax => "\uE8EC",
-        ReportDrilldownKind.Overdue => "\uE8EF",
+        ReportDrilldownKind.Item => "\uE8EF",
         _ => "\uE8A5"
     };
 

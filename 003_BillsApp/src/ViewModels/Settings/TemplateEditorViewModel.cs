@@ -49,14 +49,14 @@ public sealed partial class TemplateEditorViewModel : ObservableObject
         // The order of this array is the order of the radio buttons.
         foreach (var kind in new[] { InvoiceTemplate.LayoutKind.Classic,
                                      InvoiceTemplate.LayoutKind.Modern,
-                                     InvoiceTemplate.LayoutKind.Boxed })
+                                     InvoiceTemplate.LayoutKind.Minimal })
         {
             Layouts.Add(new LayoutChoice(kind));
         }
 
-        foreach (var kind in new[] { InvoiceTemplate.FontKind.Inter,
-                                     InvoiceTemplate.FontKind.Times,
-                                     InvoiceTemplate.FontKind.Helvetica })
+        foreach (var kind in new[] { InvoiceTemplate.FontKind.System,
+                                     InvoiceTemplate.FontKind.Serif,
+                                     InvoiceTemplate.FontKind.Rounded })
         {
             Fonts.Add(new FontChoice(kind));
         }
@@ -74,22 +74,22 @@ public sealed partial class TemplateEditorViewModel : ObservableObject
         Fields.Add(new FieldToggle(this, "Due date", t => t.ShowDueDate, (t, v) => t.ShowDueDate = v));
 
         // Labels reach into the nested Labels object of the current draft in the same way.
-        Labels.Add(new LabelField(this, "Title", t => t.Labels.Title, (t, v) => t.Labels.Title = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Bill to", t => t.Labels.BillTo, (t, v) => t.Labels.BillTo = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Item", t => t.Labels.Item, (t, v) => t.Labels.Item = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Cost", t => t.Labels.Cost, (t, v) => t.Labels.Cost = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Quantity", t => t.Labels.Qty, (t, v) => t.Labels.Qty = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Tax", t => t.Labels.Tax, (t, v) => t.Labels.Tax = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Amount", t => t.Labels.Amount, (t, v) => t.Labels.Amount = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Subtotal", t => t.Labels.Subtotal, (t, v) => t.Labels.Subtotal = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Tax total", t => t.Labels.TaxTotal, (t, v) => t.Labels.TaxTotal = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Total", t => t.Labels.Total, (t, v) => t.Labels.Total = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Invoice date", t => t.Labels.Issued, (t, v) => t.Labels.Issued = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Due date", t => t.Labels.Due, (t, v) => t.Labels.Due = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Notes", t => t.Labels.Notes, (t, v) => t.Labels.Notes = v, resetToDefault: false));
-        Labels.Add(new LabelField(this, "Page", t => t.Labels.Page, (t, v) => t.Labels.Page = v, resetToDefault: false));
+        Labels.Add(new LabelField(this, "Title", t => t.Labels.Title, (t, v) => t.Labels.Title = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Bill to", t => t.Labels.BillTo, (t, v) => t.Labels.BillTo = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Item", t => t.Labels.Item, (t, v) => t.Labels.Item = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Cost", t => t.Labels.Cost, (t, v) => t.Labels.Cost = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Quantity", t => t.Labels.Qty, (t, v) => t.Labels.Qty = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Tax", t => t.Labels.Tax, (t, v) => t.Labels.Tax = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Amount", t => t.Labels.Amount, (t, v) => t.Labels.Amount = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Subtotal", t => t.Labels.Subtotal, (t, v) => t.Labels.Subtotal = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Tax total", t => t.Labels.TaxTotal, (t, v) => t.Labels.TaxTotal = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Total", t => t.Labels.Total, (t, v) => t.Labels.Total = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Invoice date", t => t.Labels.Issued, (t, v) => t.Labels.Issued = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Due date", t => t.Labels.Due, (t, v) => t.Labels.Due = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Notes", t => t.Labels.Notes, (t, v) => t.Labels.Notes = v, isFooter: false));
+        Labels.Add(new LabelField(this, "Page", t => t.Labels.Page, (t, v) => t.Labels.Page = v, isFooter: false));
 
-        Footer = new LabelField(this, "Footer text", t => t.FooterText, (t, v) => t.FooterText = v, resetToDefault: true);
+        Footer = new LabelField(this, "Footer text", t => t.FooterText, (t, v) => t.FooterText = v, isFooter: true);
 
         // Runs after both radio lists are filled, so the buttons match the loaded draft's layout
         // and font.
@@ -253,185 +253,5 @@ public sealed partial class TemplateEditorViewModel : ObservableObject
         // With no invoice, only the header is drawn, and the caption tells the user why.
         return (InvoicePdfRenderer.RenderHeaderOnly(company, template),
             "Create an invoice to preview a full document");
-    }
-}
-
-/// <summary>A show-or-hide switch backed by one flag on the draft template.</summary>
-public sealed class FieldToggle : ObservableObject
-{
-    /// <summary>
-    /// The owning editor, through which the current Draft and MarkChanged are reached.
-    /// </summary>
-    private readonly TemplateEditorViewModel _editor;
-    private readonly Func<InvoiceTemplate, bool> _read;
-    private readonly Action<InvoiceTemplate, bool> _write;
-    /// <summary>
-    /// Starts false, so the constructor's first assignment only goes through the setter's write
-    /// path when the flag is true.
-    /// </summary>
-    private bool _toggled;
-
-    public FieldToggle(
-        TemplateEditorViewModel editor,
-        string name,
-        Func<InvoiceTemplate, bool> read,
-        Action<InvoiceTemplate, bool> write)
-    {
-        _editor = editor;
-        _read = read;
-        _write = write;
-        Name = name;
-        // Goes through the setter: a true flag is written back unchanged and MarkChanged fires. No
-        // handler can be attached to DraftChanged yet at this point, because this runs inside the
-        // editor's constructor.
-        Toggled = read(editor.Draft);
-    }
-
-    public string Name { get; }
-
-    /// <summary>The current value, bound two-way by a toggle switch.</summary>
-    public bool Toggled
-    {
-        get => _toggled;
-        set
-        {
-            // SetProperty returns false when the value is unchanged, so repeated assignments
-            // neither touch the draft nor re-render.
-            if (!SetProperty(ref _toggled, value)) return;
-
-            // Writes into whatever template Draft holds now, not the one present when this toggle
-            // was created.
-            _write(_editor.Draft, value);
-            _editor.MarkChanged();
-        }
-    }
-
-    /// <summary>Re-reads the flag from the draft after it is replaced.</summary>
-    public void Refresh() => Toggled = _read(_editor.Draft);
-}
-
-/// <summary>An editable heading or label shown on the PDF.</summary>
-public sealed class LabelField : ObservableObject
-{
-    private readonly TemplateEditorViewModel _editor;
-    private readonly Func<InvoiceTemplate, string> _read;
-    private readonly Action<InvoiceTemplate, string> _write;
-    private readonly bool _resetToDefault;
-    /// <summary>
-    /// Starts empty, so the constructor's assignment of any non-empty label writes it back to the
-    /// draft unchanged.
-    /// </summary>
-    private string _value = "";
-
-    public LabelField(
-        TemplateEditorViewModel editor,
-        string name,
-        Func<InvoiceTemplate, string> read,
-        Action<InvoiceTemplate, string> write,
-        bool resetToDefault)
-    {
-        _editor = editor;
-        _read = read;
-        _write = write;
-        _resetToDefault = resetToDefault;
-        Name = name;
-        // Same pattern as FieldToggle: the first read runs through the setter, while no one can
-        // yet be listening to DraftChanged.
-        Value = read(editor.Draft);
-    }
-
-    public string Name { get; }
-
-    /// <summary>The current text. Saved only on Save, never while typing.</summary>
-    public string Value
-    {
-        get => _value;
-        set
-        {
-            // Each keystroke that changes the text updates the draft and triggers a preview
-            // render.
-            if (!SetProperty(ref _value, value)) return;
-
-            _write(_editor.Draft, value);
-            _editor.MarkChanged();
-        }
-    }
-
-    /// <summary>Re-reads the text from the draft after it is replaced.</summary>
-    public void Refresh() => Value = _resetToDefault
-        ? _read(_editor.Draft)
-        : _read(_editor.Draft);
-}
-
-/// <summary>A layout option in a radio group.</summary>
-public sealed class LayoutChoice : ObservableObject
-{
-    /// <summary>
-    /// Set only through IsSelected, which SyncChoices calls for every item.
-    /// </summary>
-    private bool _isSelected;
-
-    public LayoutChoice(InvoiceTemplate.LayoutKind kind)
-    {
-        Kind = kind;
-        // A kind without a case here shows its enum name.
-        Name = kind switch
-        {
-            InvoiceTemplate.LayoutKind.Classic => "Classic",
-            InvoiceTemplate.LayoutKind.Modern => "Modern",
-            InvoiceTemplate.LayoutKind.Boxed => "Boxed",
-            _ => kind.ToString(),
-        };
-        // A kind without a case here gets an empty hint.
-        Hint = kind switch
-        {
-            InvoiceTemplate.LayoutKind.Classic => "Logo on the right, full-width table",
-            InvoiceTemplate.LayoutKind.Modern => "Accent band and coloured header row",
-            InvoiceTemplate.LayoutKind.Boxed => "Bordered sections, header inside a box",
-            _ => "",
-        };
-    }
-
-    public InvoiceTemplate.LayoutKind Kind { get; }
-    public string Name { get; }
-    public string Hint { get; }
-
-    /// <summary>Driven from the editor; the radio item reads it two-way.</summary>
-    public bool IsSelected
-    {
-        get => _isSelected;
-        // SetProperty raises PropertyChanged only on a real change, so SyncChoices notifies just
-        // the items that flip.
-        set => SetProperty(ref _isSelected, value);
-    }
-}
-
-/// <summary>A font option in a radio group.</summary>
-public sealed class FontChoice : ObservableObject
-{
-    private bool _isSelected;
-
-    public FontChoice(InvoiceTemplate.FontKind kind)
-    {
-        Kind = kind;
-        // A kind without a case here shows its enum name, just as in LayoutChoice.
-        Name = kind switch
-        {
-            InvoiceTemplate.FontKind.Inter => "Inter",
-            InvoiceTemplate.FontKind.Times => "Times",
-            InvoiceTemplate.FontKind.Helvetica => "Helvetica",
-            _ => kind.ToString(),
-        };
-    }
-
-    public InvoiceTemplate.FontKind Kind { get; }
-    public string Name { get; }
-
-    /// <summary>Driven from the editor; the radio item reads it two-way.</summary>
-    public bool IsSelected
-    {
-        get => _isSelected;
-        // Same change-only notification as LayoutChoice.IsSelected.
-        set => SetProperty(ref _isSelected, value);
     }
 }

@@ -41,10 +41,10 @@ namespace Bills.App.Views.Invoices
 
         internal static string Glyph(InvoiceState state) => state switch
         {
-            InvoiceState.Draft => "\uE930",
-            InvoiceState.Pending => "\uE823",
-            InvoiceState.Paid => "\uE7BA",
-            InvoiceState.Cancelled => "\uE7A7",
+            InvoiceState.Paid => "\uE930",
+            InvoiceState.Unpaid => "\uE823",
+            InvoiceState.Overdue => "\uE7BA",
+            InvoiceState.Refunded => "\uE7A7",
             _ => "\uE711" // cancel
         };
 

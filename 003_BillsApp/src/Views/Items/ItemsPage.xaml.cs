@@ -221,7 +221,7 @@ namespace Bills.App.Views.Items
             SortNameItem.IsChecked = ViewModel.Sort == ItemSort.Name;
             SortHighItem.IsChecked = ViewModel.Sort == ItemSort.PriceHighToLow;
             SortLowItem.IsChecked = ViewModel.Sort == ItemSort.PriceLowToHigh;
-            SortRecentItem.IsChecked = ViewModel.Sort == ItemSort.RecentlyAdded;
+            SortRecentItem.IsChecked = ViewModel.Sort == ItemSort.RecentlyUpdated;
             HistoricItem.IsChecked = ViewModel.ShowHistoric;
         }
 
