@@ -15,6 +15,7 @@ using Bills.Core.Data;
 using Bills.Core.Services;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Input;
 
 namespace Bills.App.Views.Invoices;

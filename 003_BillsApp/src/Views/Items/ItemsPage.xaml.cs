@@ -14,6 +14,7 @@ using Bills.App.ViewModels.Items;
 using Bills.Core.Services;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Navigation;
 
 namespace Bills.App.Views.Items
