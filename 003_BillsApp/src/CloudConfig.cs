@@ -16,7 +16,7 @@ public static class CloudConfig
     /// <summary>Entra External ID tenant authority + the single client app id (build-time).
     /// Both environments share one tenant/client registration; each environment
     /// has its own app id URI (the resource scope).</summary>
-    public const string Authority = "https://sample-tenant.example/";
+    public const string Authority = "https://sample-tenant.ciamlogin.com/";
     public const string ClientId = "YOUR_CLIENT_ID";
     /// <summary>The delegated scope this environment's clients request -- its own tenant's
     /// api:// resource with the Bills.ReadWrite value ("api://<app-id>/Bills.ReadWrite").

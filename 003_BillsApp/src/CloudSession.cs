@@ -100,7 +100,14 @@ public sealed class CloudSession
     {
         try
         {
-            var meText = await Auth.TrySilentAsync() is null ? null : await _files.ReadAsync("me.json");
+            bool signedIn;
+            try { signedIn = await Auth.TrySilentAsync() is not null; }
+            catch (HttpRequestException ex)                      // can't check now: open the copy
+            {
+                _host.Log.Info("Sign-in can't be checked now: " + ex.Message);
+                signedIn = true;
+            }
+            var meText = signedIn ? await _files.ReadAsync("me.json") : null;
             var me = meText is null ? null : JsonSerializer.Deserialize<MeInfo>(meText);
             var pick = me?.Households.FirstOrDefault(h => h.Id == _host.Settings.CloudHousehold)
                        ?? me?.Households.FirstOrDefault();
