@@ -17,8 +17,9 @@ public class CatalogueTests : StoreTest
         var paid = NewInvoice(customer, (design, 1));
         NewInvoice(customer, (design, 2));
         InvoiceService.MarkAsPaid(paid.Guid);
+        InvoiceService.SetStatus(NewInvoice(customer, (design, 1)).Guid, InvoiceState.Voided);
 
-        Assert.Equal(new CustomerBilling(360, 240), CustomerService.Billing(customer.Guid));
+        Assert.Equal(new CustomerBilling(480, 240), CustomerService.Billing(customer.Guid));
         var refused = CustomerService.Delete(customer.Guid);
         Assert.Equal(CustomerDeleteCheck.BlockedTitle, refused.ErrorTitle);
         Assert.NotNull(CustomerService.Find(customer.Guid));

@@ -122,18 +122,18 @@ public static class CustomerService
         using var db = Store.Open();
         var items = InvoiceService.ItemMap(db);
 
-        double invoiced = 0, paid = 0;
+        double invoiced = 0, outstanding = 0;
         foreach (var invoice in db.Invoices.AsNoTracking()
                      .Where(i => i.CustomerId == guid && i.CompanyId == companyId && !i.IsArchived)
                      .ToList())
         {
             double total = InvoiceCalculator.TotalIncludingTax(InvoiceCalculator.Lines(invoice, items));
             invoiced += total;
-            if (invoice.Status is Models.InvoiceState.Paid)
-                paid += total;
+            if (invoice.Status is Models.InvoiceState.Unpaid or Models.InvoiceState.Overdue)
+                outstanding += total;
         }
 
-        return new CustomerBilling(invoiced, invoiced - paid);
+        return new CustomerBilling(invoiced, outstanding);
     }
 
     public static ServiceResult<Customer> Save(Customer draft)

@@ -1,6 +1,6 @@
 /*
  * The customer detail pane: who the customer is, what they have been billed and still owe, ways
- * to reach them (call, email, map, copy), their invoices (each opens in Invoices), and New
+ * to reach them (call, email, map, copy, website), their invoices (each opens in Invoices), and New
  * Invoice, Edit and Delete. Load swaps in the customer by guid (null empties the pane); Reload
  * reads the same customer again after a data change. A successful delete raises Deleted so the
  * page can close the pane.
@@ -71,6 +71,9 @@ public sealed partial class CustomerDetailView : UserControl
         var address = CustomerService.Address(customer);
         AddressRow.Subtitle = address;
         CopyAddressRow.Visibility = address == "" ? Visibility.Collapsed : Visibility.Visible;
+        var website = CustomerService.WebsiteUrl(customer);
+        WebsiteRow.Value = website ?? "";
+        WebsiteRow.Visibility = website is null ? Visibility.Collapsed : Visibility.Visible;
 
         var invoices = InvoiceService.ForActiveCompany(customerGuid: customer.Guid);
         var totals = InvoiceService.TotalsFor(invoices);
@@ -103,6 +106,8 @@ public sealed partial class CustomerDetailView : UserControl
     private void OnMapClick(object sender, RoutedEventArgs e) => CustomerActions.OpenMaps(ViewModel.Customer);
 
     private void OnCopyAddressClick(object sender, RoutedEventArgs e) => CustomerActions.CopyAddress(ViewModel.Customer);
+
+    private void OnWebsiteClick(object sender, RoutedEventArgs e) => CustomerActions.OpenWebsite(ViewModel.Customer);
 
     private void OnInvoiceClick(object sender, ItemClickEventArgs e)
     {

@@ -33,6 +33,7 @@ public sealed partial class InvoicesPage : Page
         ViewModel.ListChanged += (_, _) =>
         {
             ApplyListSource();
+            EmptyList.ButtonText = ViewModel.ShowEmptyButton ? "New Invoice" : "";
             RestoreSelection();
         };
         ViewModel.PropertyChanged += OnViewModelPropertyChanged;
