@@ -59,7 +59,7 @@ public sealed class BillsSession
 
     // Fold the whole log again.
     //
-    // Returns whether the world changed — a tiny fingerprint of the loaded
+    // Returns whether the world changed — a fingerprint of the loaded
     // events guards the fold, so the poll stops folding them on every tick.
     public bool Reload(bool force = false, bool probe = true)
     {
@@ -72,11 +72,11 @@ public sealed class BillsSession
     private bool ReloadCore(bool force, bool probe)
     {
         var events = Store.LoadAll(probe);   // eager on purpose
-        // Count plus up to three content-derived ids: an equal count can hide a
+        // Count plus every content-derived id, sorted: an equal count can hide a
         // change that swapped one event for another — a remote create replacing
         // a normalised remote duplicate — and an unchanged log must be byte-for-
         // byte equal on this string or the page rebuilds on every tick.
-        string sig = $"{events.Count}:{string.Join(",", events.Select(e => e.Id).Order(System.StringComparer.Ordinal).TakeLast(3))}:{events.Select(e => e.Id).Distinct().Count()}";
+        string sig = $"{events.Count}:{string.Join(",", events.Select(e => e.Id).Order(System.StringComparer.Ordinal))}:{events.Select(e => e.Id).Distinct().Count()}";
         if (!force && sig == _signature) { return false; }
         _signature = sig;
         State = StateBuilder.Build(events);
