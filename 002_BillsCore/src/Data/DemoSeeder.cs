@@ -44,7 +44,7 @@ public static class DemoSeeder
     {
         ctx.Taxes.Add(new Tax { Rate = DemoTaxRate });
         
-        DateTime step = DateTime.Now;
+        DateTime step = now;
         var companies = DemoCompanies();
         for (var companyIndex = 0; companyIndex < companies.Length; companyIndex++)
         {
