@@ -55,13 +55,14 @@ public static class PdfColors
         if (hex is null) return fallback;
         var s = hex.Trim().ToUpperInvariant();
         if (s.StartsWith('#')) s = s[1..];
+        else if (s.StartsWith("0X", StringComparison.Ordinal)) s = s[2..];
         if (s.Length == 3) s = string.Concat(s.Select(c => new string(c, 2)));
         if (s.Length != 6 && s.Length != 8) return fallback;
 
-        var body = s.StartsWith("0X", StringComparison.Ordinal) ? s[2..] : s;
+        var body = s;
         var dynLen = 0;
         for (; dynLen < body.Length && Uri.IsHexDigit(body[dynLen]); dynLen++) { }
-        if (dynLen == 0) return fallback;
+        if (dynLen == 0 || dynLen != body.Length) return fallback;
 
         if (!ulong.TryParse(
                 body[..Math.Min(dynLen, 16)],
