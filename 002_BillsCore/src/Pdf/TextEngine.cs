@@ -160,7 +160,7 @@ internal sealed class TextEngine
         for (int i = 0; i < lines.Count; i++)
         {
             var line = lines[i];
-            if (i > 0 && (consumed - y) + line.Height > maxHeight + Epsilon) break;
+            if (i > 0 && (consumed - y) + line.Height > maxHeight + Epsilon) { lines.RemoveRange(i, lines.Count - i); break; }
             double left = align switch
             {
                 TextAlign.Center => x + (width - line.Width) / 2,
