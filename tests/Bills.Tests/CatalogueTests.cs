@@ -56,6 +56,8 @@ public class CatalogueTests : StoreTest
         company.LocaleIdentifier = "en-GB";
         CompanyManager.Update(company);
         Assert.Equal(1200.0, ItemService.CreateQuick("Laptop", "1,200.00", 20m, null).Value!.Price);
+        Assert.Equal(7.5, ItemService.CreateQuick("Tea", "7,50", 0m, null).Value!.Price);
+        Assert.Equal(1200.0, ItemService.CreateQuick("Desk", "1,200", 20m, null).Value!.Price);
         Assert.Equal("Price", ItemService.CreateQuick("Free", " ", 0m, null).ErrorField);
 
         SettingsStore.VatIncluded = true;

@@ -158,11 +158,25 @@ public static class CompanyFormatter
             return false;
 
         var trimmed = text.Trim();
-        if (double.TryParse(trimmed, NumberStyles.Number | NumberStyles.AllowCurrencySymbol, company.Culture(), out value))
+        var culture = company.Culture();
+        var format = culture.NumberFormat;
+        // Without the company's decimal separator, a group separator not followed by three digits
+        // is the other convention's decimal: 7,50 is seven fifty, and 1,200 stays twelve hundred.
+        var group = format.NumberGroupSeparator;
+        var last = group.Length == 0 || trimmed.Contains(format.NumberDecimalSeparator)
+            ? -1 : trimmed.LastIndexOf(group, StringComparison.Ordinal);
+        if ((last < 0 || trimmed[(last + group.Length)..].TakeWhile(char.IsAsciiDigit).Count() == 3)
+            && double.TryParse(trimmed, NumberStyles.Number | NumberStyles.AllowCurrencySymbol, culture, out value))
             return true;
 
         // A number typed with a dot for a company whose own separator is a comma, or the
         // reverse — accept it rather than reading it as zero.
-        return double.TryParse(trimmed, NumberStyles.Number, CultureInfo.InvariantCulture, out value);
+        var other = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
+        if (format.NumberDecimalSeparator == ".")
+        {
+            other.NumberDecimalSeparator = ",";
+            other.NumberGroupSeparator = ".";
+        }
+        return double.TryParse(trimmed, NumberStyles.Number, other, out value);
     }
 }
