@@ -74,9 +74,11 @@ public class CatalogueTests : StoreTest
         Assert.Equal(new[] { 0m, 5m, 12.5m, 20m }, TaxService.Rates());
 
         Assert.Equal(PaymentTermService.Defaults, PaymentTermService.All().Select(t => t.Net));
-        Assert.True(PaymentTermService.Add("NET 45").Ok);
+        var net45 = PaymentTermService.Add("NET 45").Value!;
+        Assert.True(PaymentTermService.Update(net45.Id, "NET 45").Ok);
         Assert.Equal("The payment term of 'NET 45' already exists.", PaymentTermService.Add("NET 45").Error);
         Assert.Equal(PaymentTermService.EmptyError, PaymentTermService.Add("").Error);
         Assert.Equal(45, InvoiceService.DaysFor("NET 45"));
+        Assert.Equal(30, InvoiceService.DaysFor("2/10 NET 30"));
     }
 }

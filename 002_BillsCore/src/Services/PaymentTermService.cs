@@ -1,5 +1,6 @@
 using Bills.Core.Data;
 using Microsoft.EntityFrameworkCore;
+using System.Text.RegularExpressions;
 
 namespace Bills.Core.Services;
 
@@ -48,7 +49,7 @@ public static class PaymentTermService
             if (term == null)
                 return ServiceResult<PaymentTerm>.Fail("Sorry. Something went wrong. Please try again");
 
-            var error = Check(db, value);
+            var error = term.Net == value ? null : Check(db, value);
             if (error != null) return ServiceResult<PaymentTerm>.Fail(error);
 
             term.Net = value;
@@ -119,6 +120,7 @@ public static class PaymentTermService
     //   "Net 15"          → 15
     //   "NET30"           → 30
     //   "30 days"         → 30   (digits are pulled out, not required after "NET")
+    //   "2/10 NET 30"     → 30   (the last number counts)
     //   "Due On Reciept"  → 0    → due date == invoice issue date
     //   "Due On Receipt"  → 0
     //   "COD" / "EOM"     → 0    (no usable count; caller falls back to invoice date)
@@ -141,7 +143,8 @@ public static class PaymentTermService
             if (lower.Contains("receipt") || lower.Contains("reciept")) return true;
             return false;
         }
-        return int.TryParse(digits, out days);
+        var numbers = Regex.Matches(text, @"(?:(?<=\s)-|^-)?[0-9]+");
+        return int.TryParse(numbers[numbers.Count - 1].Value, out days);
     }
 
     // Convenience for callers that want a number and don't care whether the
@@ -177,8 +180,7 @@ public static class PaymentTermService
     // can hide the line.
     public static string RowSubtitle(string net)
     {
-        var digits = new string((net ?? "").Where(char.IsAsciiDigit).ToArray());
-        if (digits.Length == 0 || !int.TryParse(digits, out var days) || days <= 0)
+        if (!TryDaysFor(net, out var days) || days <= 0)
             return null;
         return $"Due {days} days after the invoice date";
     }
