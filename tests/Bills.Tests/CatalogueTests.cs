@@ -71,6 +71,8 @@ public class CatalogueTests : StoreTest
         Assert.True(TaxService.Add("12.5%").Ok);
         Assert.Equal(TaxService.DuplicateError(20m), TaxService.Add(" 20 ").Error);
         Assert.Equal(TaxService.InvalidRateError, TaxService.Add("150", enforceRange: true).Error);
+        Assert.Equal(TaxService.InvalidRateError, TaxService.Add("-5").Error);
+        Assert.True(TaxService.Update(TaxService.All().Single(t => t.Rate == 20m).Id, "20%").Ok);
         Assert.Equal(new[] { 0m, 5m, 12.5m, 20m }, TaxService.Rates());
 
         Assert.Equal(PaymentTermService.Defaults, PaymentTermService.All().Select(t => t.Net));

@@ -49,7 +49,7 @@ public static class TaxService
         // "1 2" is not a number.
         var s = (text ?? "").Trim();
         int start = 0, end = s.Length;
-        while (start < end && !IsRateChar(s[start])) start++;
+        while (start < end && s[start] != '-' && !IsRateChar(s[start])) start++;
         while (end > start && !IsRateChar(s[end - 1])) end--;
         var core = s[start..end];
         if (core.Length == 0) return false;
@@ -95,7 +95,7 @@ public static class TaxService
             if (tax == null)
                 return ServiceResult<Tax>.Fail("Sorry. Something went wrong. Please try again");
 
-            if (Exists(db, rate))
+            if (Math.Abs(tax.Rate - rate) >= 0.0001m && Exists(db, rate))
                 return ServiceResult<Tax>.Fail(DuplicateError(rate));
 
             tax.Rate = rate;
