@@ -93,7 +93,7 @@ public static class AppChannelInfo
         catch (Exception ex)
         {
             warn("Startup task change failed: " + ex.Message);
-            return null;
+            return "Windows couldn't change whether Hoard starts when you sign in.";
         }
     }
 }
