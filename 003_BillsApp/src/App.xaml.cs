@@ -135,7 +135,14 @@ public partial class App : Application
 
     // Created after the theme is chosen and before anything that logs, because EndPreviousVersion
     // and the cleanup steps both use Host.
-    Host = new AppHost();
+    // A settings file that can't be read stops the start, so defaults never overwrite it.
+    try { Host = new AppHost(); }
+    catch (Exception ex)
+    {
+      MessageBox.Show("Something went wrong: " + ex.Message, "Hoard", MessageBoxButton.OK, MessageBoxImage.Error);
+      ExitApp();
+      return;
+    }
     if (updated) EndPreviousVersion();
     // Self-updating channels: clean up what a previous update left behind.
     if (Distribution.SelfUpdates(AppChannelInfo.Channel)) Host.CleanUpAfterUpdate();

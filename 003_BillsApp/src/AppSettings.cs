@@ -48,7 +48,7 @@ public sealed class AppSettings
 
     public static AppSettings Load(string path)
     {
-        try { if (File.Exists(path)) return System.Text.Json.JsonSerializer.Deserialize<AppSettings>(File.ReadAllText(path), Options) ?? new(); } catch { }
+        try { if (File.Exists(path)) return System.Text.Json.JsonSerializer.Deserialize<AppSettings>(File.ReadAllText(path), Options) ?? new(); } catch (FileNotFoundException) { }
         return new();
     }
 
