@@ -23,6 +23,7 @@ public static class Backups
             Directory.CreateDirectory(backupsDir);
             var dest = Path.Combine(backupsDir, $"bills-{key}.zip");
             var tmp = dest + ".tmp";
+            File.Delete(tmp);   // leftover from an earlier attempt that failed mid-zip
 
             // Open with FileShare.ReadWrite | FileShare.Delete — the running app may hold files open.
             using (var zip = ZipFile.Open(tmp, ZipArchiveMode.Create))
