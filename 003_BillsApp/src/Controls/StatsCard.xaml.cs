@@ -36,6 +36,20 @@ public sealed partial class StatsCard : UserControl
         InitializeComponent();
         // Without this, rows would keep the brushes chosen under the previous theme.
         ActualThemeChanged += (_, _) => Rebuild();
+        Loaded += (_, _) =>
+        {
+            if (ItemsSource is System.Collections.Specialized.INotifyCollectionChanged src)
+            {
+                src.CollectionChanged -= OnCollectionChanged;
+                src.CollectionChanged += OnCollectionChanged;
+            }
+            Rebuild();
+        };
+        Unloaded += (_, _) =>
+        {
+            if (ItemsSource is System.Collections.Specialized.INotifyCollectionChanged src)
+                src.CollectionChanged -= OnCollectionChanged;
+        };
     }
 
     public string Title { get => (string?)GetValue(TitleProperty) ?? ""; set => SetValue(TitleProperty, value); }
