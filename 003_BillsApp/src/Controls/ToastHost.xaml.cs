@@ -38,7 +38,7 @@ public sealed partial class ToastHost : UserControl
 
     internal void Enqueue(ToastRequest request)
     {
-        if (_current == null && !_waitingForGap) Present(request);
+        if (_current == null && !_waitingForGap && _running == null && _queue.Count == 0) Present(request);
         else _queue.Enqueue(request);
     }
 
