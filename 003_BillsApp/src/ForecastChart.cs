@@ -64,7 +64,7 @@ public sealed class ForecastChart : FrameworkElement
         {
             var ft = new FormattedText(Forecast.Points[i].Date.ToString("dd/MM", System.Globalization.CultureInfo.InvariantCulture),
                 System.Globalization.CultureInfo.GetCultureInfo("en-GB"), FlowDirection.LeftToRight, Face, 11, grid, VisualTreeHelper.GetDpi(this).PixelsPerDip);
-            dc.DrawText(ft, new Point(Math.Clamp(X(i) - ft.Width / 2, left, w - ft.Width), top + plotH + 6));
+            dc.DrawText(ft, new Point(Math.Clamp(X(i) - ft.Width / 2, left, Math.Max(left, w - ft.Width)), top + plotH + 6));
         }
 
         // stepped balance line - holds flat until the next point
@@ -88,7 +88,7 @@ public sealed class ForecastChart : FrameworkElement
         dc.DrawEllipse(colour, new Pen(text, 1), low, 5, 5);
         var label = new FormattedText($"Lowest {Money.Format(Forecast.Lowest.Balance)} on {Forecast.Lowest.Date:dd/MM}",
             System.Globalization.CultureInfo.GetCultureInfo("en-GB"), FlowDirection.LeftToRight, Face, 12, text, VisualTreeHelper.GetDpi(this).PixelsPerDip);
-        double labelX = Math.Clamp(low.X - label.Width / 2, left, w - label.Width - 2);
+        double labelX = Math.Clamp(low.X - label.Width / 2, left, Math.Max(left, w - label.Width - 2));
         // bands the label must keep clear of: the zero line, the overdraft line
         // and, where the label would reach it, the overdraft caption
         var bands = new List<(double Top, double Bottom)> { (zeroY - 1, zeroY + 1) };
