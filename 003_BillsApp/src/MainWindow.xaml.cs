@@ -1092,7 +1092,7 @@ public partial class MainWindow : Window
         if (status is "Done" or "Not now")
         {
             // keep the suggestion in the list under its new status
-            if (FilterNotNow.IsChecked != true && FilterDone.IsChecked != true)
+            if ((status == "Done" ? FilterDone : FilterNotNow).IsChecked != true)
             {
                 if (status == "Done") FilterDone.IsChecked = true;
                 else FilterNotNow.IsChecked = true;
