@@ -17,10 +17,17 @@ public static class Updates
     {
         var path = Path.Combine(releaseDir, "version.json");
         if (!File.Exists(path)) return null;
-        var v = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(path));
-        var version = J.Str(v?["version"]);
-        var sha = J.Str(v?["sha256"]);
-        return version is null || sha is null ? null : new ReleaseInfo(version, sha, J.Str(v?["notes"]));
+        try
+        {
+            var v = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(path));
+            var version = J.Str(v?["version"]);
+            var sha = J.Str(v?["sha256"]);
+            return version is null || sha is null ? null : new ReleaseInfo(version, sha, J.Str(v?["notes"]));
+        }
+        catch (Exception ex) when (ex is System.Text.Json.JsonException or InvalidOperationException)
+        {
+            return null;
+        }
     }
 
     /// <summary>Numeric comparison, so 2.0.10 beats 2.0.9 — and an unparseable candidate loses, never wins.</summary>
