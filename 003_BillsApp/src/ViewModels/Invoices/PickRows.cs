@@ -40,7 +40,7 @@ public sealed class CustomerPickRow
     // and the selection mark.
     public override string ToString()
     {
-        var detail = HasCompanyName ? $"{Name}, {CompanyName}" : (Name == "" ? CompanyName : Name);
+        var detail = Name == "" ? CompanyName : (HasCompanyName ? $"{Name}, {CompanyName}" : Name);
         return IsSelected ? $"{detail}, selected" : detail;
     }
 }
