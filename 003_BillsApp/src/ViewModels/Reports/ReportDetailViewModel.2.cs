@@ -95,11 +95,9 @@ public sealed partial class ReportDetailViewModel : ObservableObject
     {
         var left = a.SortDate(culture);
         var right = b.SortDate(culture);
-        // If either date is missing, the pair counts as equal, so undated invoices have no fixed
-        // place.
-        return left.HasValue && right.HasValue
-            ? DateTime.Compare(left.Value, right.Value)
-            : 0;
+        // A missing date counts as earlier than any date, so undated invoices sit together after
+        // the dated ones.
+        return Nullable.Compare(left, right);
     }
 
     private static int CompareMoney(string a, string b, System.Globalization.CultureInfo culture)
