@@ -368,6 +368,8 @@ public sealed partial class SettingsPage : Page {
         }
         catch (Exception ex) {
             AppLog.Error("Copying app info failed", ex);
+            ToastService.Error("Sorry. Something went wrong. Please try again", null);
+            return;
         }
 
         ToastService.Info("App information copied to clipboard");
