@@ -141,6 +141,12 @@ public partial class WizardWindow : Window
                     }
 
                     OfflineText.Visibility = Visibility.Collapsed;
+                    if (!_host.Session.State.IsEmpty && _host.Settings.WizardStep >= 2)
+                    {
+                        Show(2);
+                        break;
+                    }
+
                     if (!_host.Session.State.IsEmpty)
                     {
                         _host.Log.Info("Wizard: data already exists, skipping to the main screen");
