@@ -44,7 +44,7 @@ public sealed class BillsApi
     {
         var body = new JsonObject();
         if (name is not null) body["name"] = name;
-        if (settings is not null) body["settings"] = settings;
+        if (settings is not null) body["settings"] = settings.DeepClone();
         return ToHousehold(await SendAsync(HttpMethod.Patch, $"api/households/{id}", body, ct));
     }
 
@@ -115,7 +115,7 @@ public sealed class BillsApi
     public async Task<HouseholdView> BootstrapAsync(string code, string? name, string? displayName,
         JsonObject? settings, CancellationToken ct = default) =>
         ToHousehold(await SendAsync(HttpMethod.Post, "api/bootstrap",
-            new JsonObject { ["code"] = code, ["name"] = name, ["displayName"] = displayName, ["settings"] = settings },
+            new JsonObject { ["code"] = code, ["name"] = name, ["displayName"] = displayName, ["settings"] = settings?.DeepClone() },
             ct));
 
     public async Task<(int Stored, int AlreadyPresent)> ImportEventsAsync(string householdId,
