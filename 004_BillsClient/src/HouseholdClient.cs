@@ -80,7 +80,7 @@ public sealed class HouseholdClient {
 
     public async Task<SyncResult> SyncAsync(CancellationToken ct = default) {
         SyncResult result = await _sync.SyncAsync(Store, ct);
-        if (result.Online && (result.Pulled > 0 || result.Uploaded > 0)) {
+        if (result.Online && (result.Pulled > 0 || result.Uploaded > 0 || result.Rejected > 0)) {
             Session.Reload(true, true); // new change events may have arrived
         }
         return result;
