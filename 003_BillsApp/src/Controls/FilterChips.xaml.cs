@@ -43,6 +43,21 @@ public sealed partial class FilterChips : UserControl
     public FilterChips()
     {
         InitializeComponent();
+        // Unloaded lets go of an observable source that outlives the control; Loaded takes it up again.
+        Loaded += (_, _) =>
+        {
+            if (ItemsSource is INotifyCollectionChanged src)
+            {
+                src.CollectionChanged -= OnCollectionChanged;
+                src.CollectionChanged += OnCollectionChanged;
+            }
+            Rebuild();
+        };
+        Unloaded += (_, _) =>
+        {
+            if (ItemsSource is INotifyCollectionChanged src)
+                src.CollectionChanged -= OnCollectionChanged;
+        };
     }
 
     /// <summary>Sequence of <see cref="ChipItem"/> to render. Re-renders when it changes.</summary>
