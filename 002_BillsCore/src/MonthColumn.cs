@@ -1,7 +1,7 @@
 // MonthColumn.cs
 //
 // The computed spreadsheet column for one billing cycle — the central view-model
-// feature 3's household-wide month view builds. See ADR-004 (what this *is* — the
+// the household-wide month view builds. See ADR-004 (what this *is* — the
 // one number only something that knows the whole household should compute; how it's
 // built: pure over already-fetched inputs, every read already exists) and ADR-012
 // (the closing WhatsNew / WhatIf pair the sandbox feature added — both default to
@@ -35,7 +35,7 @@ public sealed class MonthColumn
 
     /// <summary>
     /// Income added <i>from the sandbox</i> this column, for bills.html's
-    /// running-balance pills (issue #138) — the sum of the "what if?" income items.
+    /// running-balance pills — the sum of the "what if?" income items.
     /// </summary>
     public decimal WhatIfIn => WhatIf.Where(w => w.IsIncome).Sum(w => w.Amount);
     /// <summary>See <see cref="WhatIfIn"/>.</summary>
@@ -43,7 +43,7 @@ public sealed class MonthColumn
 
     public decimal TotalIn => Income.Sum(i => i.Amount) + WhatIfIn;
     /// <summary>
-    /// Every special payment this month (issue #166 — one-off drawdowns, each frequency
+    /// Every special payment this month (one-off drawdowns, each frequency
     /// bill's committed share) — shared by both columns, so it's "committed" in both
     /// the recorded and the projection column. Already a subset of <see cref="TotalOut"/>.
     /// </summary>
@@ -60,7 +60,7 @@ public sealed class MonthColumn
     public decimal LeftOver => TotalIn - TotalOut;
 
     /// <summary>
-    /// What's left with the Optional outgoings set aside (issue #236).
+    /// What's left with the Optional outgoings set aside.
     /// </summary>
     public decimal LeftOverWithoutOptional => LeftOver + AmountIn("Optional");
 

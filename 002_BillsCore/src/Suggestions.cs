@@ -28,7 +28,7 @@ public sealed class Suggestion
     public string? Details { get; set; }
 
     /// <summary>
-    /// Optional link to the money-map bill (issue #83) this card is about — null (the
+    /// Optional link to the money-map bill this card is about — null (the
     /// default, including every card created before this existed) for a plain idea card
     /// with no bill attached. The payment table (finance.html) reads this to show a
     /// card's status/comments right against the bill it's about, without changing what
@@ -40,7 +40,7 @@ public sealed class Suggestion
     public DateTime CreatedUtc { get; set; }
     public List<SuggestionComment> Comments { get; } = new();
 
-    /// <summary>Proposed amount for the linked bill (issue #249) — null when no changes are proposed.</summary>
+    /// <summary>Proposed amount for the linked bill — null when no changes are proposed.</summary>
     public decimal? ProposedAmount { get; set; }
 
     /// <summary>Proposed due date for the linked bill — null when no change proposed.</summary>
