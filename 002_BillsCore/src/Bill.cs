@@ -60,7 +60,7 @@ public sealed class Bill
         Frequency = Frequency.Parse(f.GetValueOrDefault("frequency")),
         Quantity = J.Dec(f.GetValueOrDefault("quantity")) ?? 1,
         UnitCost = J.Dec(f.GetValueOrDefault("unitCost")) ?? 0,
-        DueDay = J.Int(f.GetValueOrDefault("dueDay")) is int d and >= 1 and <= 31 ? d : (int?)null,
+        DueDay = J.Int(f.GetValueOrDefault("dueDay")) is int d and >= 1 and <= 31 ? d : null,
         WhoseBill = J.Str(f.GetValueOrDefault("whoseBill")) is { Length: > 0 } w ? w : null,
         Notes = J.Str(f.GetValueOrDefault("notes")),
         SortOrder = J.Int(f.GetValueOrDefault("sortOrder")) ?? 0,

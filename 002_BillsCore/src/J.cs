@@ -34,7 +34,7 @@ public static class J
         return null;
     }
 
-    public static int? Int(JsonNode? n) => Dec(n) is { } d ? (int)d : (int?)null;
+    public static int? Int(JsonNode? n) => Dec(n) is { } d ? (int)d : null;
 
     public static string? Str(JsonNode? n)
     {

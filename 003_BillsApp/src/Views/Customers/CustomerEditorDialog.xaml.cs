@@ -93,7 +93,7 @@ public sealed partial class CustomerEditorDialog : ContentDialog
     {
         var target = field switch
         {
-            "FirstName"    => (FormTextRow?)FirstNameRow,
+            "FirstName"    => FirstNameRow,
             "LastName"     => LastNameRow,
             "Email"        => EmailRow,
             "AddressLine1" => Address1Row,

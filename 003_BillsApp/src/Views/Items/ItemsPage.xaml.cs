@@ -120,7 +120,7 @@ namespace Bills.App.Views.Items
 
         private void ApplyListSource()
         {
-            object source = ViewModel.UsesSections ? (object)GroupedSource.View : ViewModel.Rows;
+            object source = ViewModel.UsesSections ? GroupedSource.View : ViewModel.Rows;
             // Assigning only on change avoids rebuilding the list when the chosen source is the
             // same object.
             if (ItemsList.ItemsSource != source)
