@@ -44,7 +44,6 @@ public static class DemoSeeder
     {
         ctx.Taxes.Add(new Tax { Rate = DemoTaxRate });
         
-        DateTime step = now;
         var companies = DemoCompanies();
         for (var companyIndex = 0; companyIndex < companies.Length; companyIndex++)
         {
@@ -62,7 +61,7 @@ public static class DemoSeeder
                 CurrencyCode = "EUR",
                 SortOrder = companyIndex,
                 IsArchived = false,
-                CreatedDate = step.AddMilliseconds(companyIndex),
+                CreatedDate = now.AddMilliseconds(companyIndex),
             };
             ctx.Companies.Add(company);
 

@@ -59,13 +59,12 @@ public static class PdfColors
         if (s.Length == 3) s = string.Concat(s.Select(c => new string(c, 2)));
         if (s.Length != 6 && s.Length != 8) return fallback;
 
-        var body = s;
         var dynLen = 0;
-        for (; dynLen < body.Length && Uri.IsHexDigit(body[dynLen]); dynLen++) { }
-        if (dynLen == 0 || dynLen != body.Length) return fallback;
+        for (; dynLen < s.Length && Uri.IsHexDigit(s[dynLen]); dynLen++) { }
+        if (dynLen != s.Length) return fallback;
 
         if (!ulong.TryParse(
-                body[..Math.Min(dynLen, 16)],
+                s,
                 System.Globalization.NumberStyles.AllowHexSpecifier,
                 System.Globalization.CultureInfo.InvariantCulture,
                 out var value))
