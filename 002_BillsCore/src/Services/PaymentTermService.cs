@@ -135,15 +135,14 @@ public static class PaymentTermService
         var text = (net ?? "").Trim();
         if (text.Length == 0) return false;
 
-        var digits = new string(text.Where(char.IsAsciiDigit).ToArray());
-        if (digits.Length == 0)
+        var numbers = Regex.Matches(text, @"(?:(?<=\s)-|^-)?[0-9]+");
+        if (numbers.Count == 0)
         {
             // "Due On Reciept" / "Due on receipt" / "Reciept" — due when issued.
             var lower = text.ToLowerInvariant();
             if (lower.Contains("receipt") || lower.Contains("reciept")) return true;
             return false;
         }
-        var numbers = Regex.Matches(text, @"(?:(?<=\s)-|^-)?[0-9]+");
         return int.TryParse(numbers[numbers.Count - 1].Value, out days);
     }
 
