@@ -1092,11 +1092,7 @@ public partial class MainWindow : Window
         if (status is "Done" or "Not now")
         {
             // keep the suggestion in the list under its new status
-            if ((status == "Done" ? FilterDone : FilterNotNow).IsChecked != true)
-            {
-                if (status == "Done") FilterDone.IsChecked = true;
-                else FilterNotNow.IsChecked = true;
-            }
+            (status == "Done" ? FilterDone : FilterNotNow).IsChecked = true;
         }
         // Copied to a local so the lambda uses the id as of this click.
         var id = _selectedSuggestion;
